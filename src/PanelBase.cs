@@ -52,7 +52,7 @@ public class PanelBase : MonoBehaviour {
     public bool IsVisible()
     {
         if (fadeManager.Status == FadeUIGroup.FadeInOut.Open ||
-            fadeManager.Status == FadeUIGroup.FadeInOut.Opening) return true;
+            fadeManager.Status == FadeUIGroup.FadeInOut.FadeIn) return true;
 
         return false;
     }

@@ -125,7 +125,7 @@ public class PlayerTableDisplay : SingletonGameObject<PlayerTableDisplay>
     public void ChangePlaceOnTable()
     {
         foreach (PlayerTableItem item in playerTableItems)
-            if (item.carControllerV3._CarCharacteristic.currentCarType == TypeCar.player)
+            if (item.carControllerV3._CarCharacteristic.currentCarType == carType.playerCar)
             {
                 // Place is the 1-based row index, so the second row of 4 shows "2/4".
                 placeText.text = (item.transform.GetSiblingIndex() + 1).ToString() + "/" + playerTableItems.Count.ToString();
@@ -139,7 +139,7 @@ public class PlayerTableDisplay : SingletonGameObject<PlayerTableDisplay>
     {
         int _place = 1;
         foreach (PlayerTableItem item in playerTableItems)
-            if (item.carControllerV3._CarCharacteristic.currentCarType == TypeCar.player)
+            if (item.carControllerV3._CarCharacteristic.currentCarType == carType.playerCar)
             {
                 _place = item.transform.GetSiblingIndex() + 1;
             }
