@@ -10,8 +10,8 @@ public class CarCharacteristic : MonoBehaviour
 
     public void CreateMinimapIndicator(carType _currentCar){
         switch (_currentCar){
-            case carType.playerCar: break;
-            case carType.enemyCar: break;
+            case carType.playerCar: Instantiate(FindObjectOfType<MiniMapManager>().PlayerCarIndicator, transform); break;
+            case carType.enemyCar: Instantiate(FindObjectOfType<MiniMapManager>().enemyCarIndicator, transform); break;
         }
     }
 }

@@ -170,6 +170,8 @@ public class GameManager : SingletonGameObject<GameManager>
         IsStartRace = true;
         SendStartRaceEvent();
         Timer.SendStartTimerEvent();
+        yield return new WaitForSeconds(RacemainCharacteristics.GetActualRaceInformation().timeRace);
+        SendRaceOverEvent();
     }
                     
     public void RaceOver()

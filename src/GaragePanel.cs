@@ -63,6 +63,7 @@ public class GaragePanel : PanelBase {
 	/// Updates the display and sends the change event without saving the choice.
 	/// </summary>
 	public void ChangeCar (int _carId) { //смена машины
+		selectedCarID = _carId;
 		carNameText.text = SingletonGameObject<AllSceneManager>.s_Instance._CarDataManager.m_CarInformationList [_carId].carName;
 		// Stats are shown offset by one, so speedCar 3 puts the slider at 2.
 		speedSlider.value = SingletonGameObject<AllSceneManager>.s_Instance._CarDataManager.m_CarInformationList [_carId].speedCar - 1;
