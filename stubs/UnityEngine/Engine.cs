@@ -47,7 +47,6 @@ namespace UnityEngine
             scaledTime = 0;
             frameCount = 0;
             Time.timeScale = 1;
-            Time.time = 0;
             Cursor.visible = true;
             Input.Clear();
             Resources.Clear();
@@ -73,7 +72,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = Step;
             Time.deltaTime = Step * Time.timeScale;
             scaledTime += Time.deltaTime;
-            Time.time = (float)scaledTime;
             Input.NextFrame();
             foreach (Component c in Behaviours())
                 if (!c.started && c.enabledNow && !c.destroyed)
@@ -435,7 +433,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get; internal set; }
         public static float timeScale = 1;
     }
 
