@@ -160,8 +160,7 @@ public class ColorManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Applies to GaragePanel.selectedCarID, while the highlight in UpdateVisual reads
-    /// GaragePanel.currentCarID.
+    /// Applies to the car being browsed, GaragePanel.selectedCarID.
     /// </summary>
     public void ChooseColor()
     {
@@ -246,7 +245,7 @@ public class ColorManager : MonoBehaviour
             {
                 case typeSelectorColor.mainColor:
 
-                    if (col.colorID == PlayerPrefs.GetInt("carMainColor" + GaragePanel.currentCarID.ToString()))
+                    if (col.colorID == PlayerPrefs.GetInt("carMainColor" + GaragePanel.selectedCarID.ToString()))
                     {
                         col.isChose = true;
                         col.isSelected = true;
@@ -260,7 +259,7 @@ public class ColorManager : MonoBehaviour
                     break;
                 case typeSelectorColor.secondaryColor:
 
-                    if (col.colorID == PlayerPrefs.GetInt("carSecondaryColor" + GaragePanel.currentCarID.ToString()))
+                    if (col.colorID == PlayerPrefs.GetInt("carSecondaryColor" + GaragePanel.selectedCarID.ToString()))
                     {
                         col.isChose = true;
                         col.isSelected = true;
@@ -273,7 +272,7 @@ public class ColorManager : MonoBehaviour
                     break;
                 case typeSelectorColor.wheelsColor:
 
-                    if (col.colorID == PlayerPrefs.GetInt("carWheelsColor" + GaragePanel.currentCarID.ToString()))
+                    if (col.colorID == PlayerPrefs.GetInt("carWheelsColor" + GaragePanel.selectedCarID.ToString()))
                     {
                         col.isChose = true;
                         col.isSelected = true;

@@ -35,9 +35,9 @@ public static class Scenes
         var cars = ScriptableObject.CreateInstance<CarInformationList>();
         cars.carList = new List<CarInformation>
         {
-            Car(0, "Street Coupe", 1.2f, 1.3f, 1.5f, 6, 1, 0, 0),
-            Car(1, "Drift Roadster", 1.5f, 1.6f, 1.4f, 2, 1, 0, 1000),
-            Car(2, "Track Racer", 1.9f, 1.8f, 1.6f, 7, 0, 4, 3000),
+            Car(0, "Street Coupe", 1.2f, 1.3f, 1.5f, 2, 1, 0, 0),
+            Car(1, "Drift Roadster", 1.5f, 1.6f, 1.4f, 1, 0, 2, 1000),
+            Car(2, "Track Racer", 1.9f, 1.8f, 1.6f, 0, 2, 1, 3000),
         };
         Resources.Register("Cars/NewCarInformationList", cars);
 
