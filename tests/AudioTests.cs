@@ -1,26 +1,17 @@
-using UnityEngine;
 using Xunit;
 
 public class AudioTests
 {
-    static float Mixer(string parameter)
-    {
-        float value;
-        Assert.True(World.Find<AudioManager>().masterMixer.audioMixer.GetFloat(parameter, out value));
-        return value;
-    }
-
     [Fact]
-    public void VolumesMapOntoTheMixerInDecibels()
+    public void VolumesBelowFiveHundredthsMuteTheMixer()
     {
         World.Menu();
         AudioManager audio = World.Find<AudioManager>();
-        audio.OnChangeMusicVolume(0.5f);
-        audio.OnChangeSoundVolume(1f);
-        Assert.Equal(-32.5f, Mixer("musicVolume"));
-        Assert.Equal(-5f, Mixer("soundVolume"));
         audio.OnChangeMusicVolume(0.04f);
-        Assert.Equal(-80f, Mixer("musicVolume"));
-        Assert.Equal(0.04f, PlayerPrefs.GetFloat("musicVolume"));
+        audio.OnChangeSoundVolume(0.05f);
+        Assert.Equal(-80f, World.Mixer("musicVolume"));
+        Assert.Equal(-38.25f, World.Mixer("soundVolume"), 3);
+        audio.OnChangeSoundVolume(1f);
+        Assert.Equal(-5f, World.Mixer("soundVolume"));
     }
 }

@@ -53,13 +53,6 @@ public class MenuTests
         return Child(car.transform, part).GetComponent<MeshRenderer>().sharedMaterial.GetColor("_Color");
     }
 
-    static float Master()
-    {
-        float value;
-        Assert.True(World.Find<AudioManager>().masterMixer.audioMixer.GetFloat("masterVolume", out value));
-        return value;
-    }
-
     static string Clip()
     {
         return World.Find<SoundsManager>().GetComponent<AudioSource>().clip.name;
@@ -84,9 +77,9 @@ public class MenuTests
         AudioSource music = World.Find<AudioManager>().GetComponent<AudioSource>();
         Assert.True(music.isPlaying);
         Assert.Equal("menu", music.clip.name);
-        Assert.InRange(Master(), -39f, -10f);
+        Assert.InRange(World.Mixer("masterVolume"), -39f, -10f);
         Engine.Run(0.5f);
-        Assert.Equal(17f, Master());
+        Assert.Equal(17f, World.Mixer("masterVolume"));
         Engine.Run(2.3f);
         Assert.Equal("StartScene", Engine.sceneName);
         Engine.Run(0.2f);

@@ -89,13 +89,6 @@ public class RaceTests
         return Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).name);
     }
 
-    static float Mixer(string parameter)
-    {
-        float value;
-        Assert.True(World.Find<AudioManager>().masterMixer.audioMixer.GetFloat(parameter, out value));
-        return value;
-    }
-
     [Fact]
     public void RacePickerStepsThroughLocationsShowsRecordsAndSelectsARace()
     {
@@ -317,8 +310,8 @@ public class RaceTests
         Player.Slide("SoundSlider", 0.3f);
         Assert.Equal(0.8f, PlayerPrefs.GetFloat("musicVolume"));
         Assert.Equal(0.3f, PlayerPrefs.GetFloat("soundVolume"));
-        Assert.Equal(-28f, Mixer("musicVolume"), 3);
-        Assert.Equal(-29.5f, Mixer("soundVolume"), 3);
+        Assert.Equal(-28f, World.Mixer("musicVolume"), 3);
+        Assert.Equal(-29.5f, World.Mixer("soundVolume"), 3);
         World.Click("MphButton");
         Assert.Equal(RCC_Settings.Units.MPH, RCC_Settings.Instance.units);
         World.Click("RaceTab");

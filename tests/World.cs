@@ -54,6 +54,13 @@ public static class World
 
     public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
+    public static float Mixer(string parameter)
+    {
+        float value;
+        Assert.True(Find<AudioManager>().masterMixer.audioMixer.GetFloat(parameter, out value));
+        return value;
+    }
+
     public static void Click(string name) { Assert.True(Player.Click(name), "nothing visible to click named " + name); }
 
     static IEnumerable<Type> GameTypes()
