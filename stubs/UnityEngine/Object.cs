@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
         public int GetInstanceID() { return instanceID; }
-        public override string ToString() { return name; }
 
         /// <summary>
         /// A destroyed object compares equal to null, as in Unity.
@@ -134,7 +133,6 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(r => r.owner == this && r.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(r => r == routine); }
         public void StopAllCoroutines() { Engine.StopCoroutines(r => r.owner == this); }
         public static void print(object message) { Debug.Log(message); }
     }
