@@ -78,7 +78,7 @@ namespace UnityEngine
             Type item = Engine.ElementType(t);
             if (item != null) return Writable(item);
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-                || (!typeof(Delegate).IsAssignableFrom(t) && (t.Attributes & TypeAttributes.Serializable) != 0);
+                || (!typeof(Delegate).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false));
         }
 
         static void WriteObject(Utf8JsonWriter writer, object obj)

@@ -389,7 +389,7 @@ namespace UnityEngine
                 foreach (object item in (IList)value) copy.Add(CopyValue(item, map));
                 return copy;
             }
-            if (!type.IsClass || type == typeof(string) || (type.Attributes & TypeAttributes.Serializable) == 0) return value;
+            if (!type.IsClass || type == typeof(string) || !type.IsDefined(typeof(SerializableAttribute), false)) return value;
             object instance = Activator.CreateInstance(type, true);
             CopyFields(value, instance, map);
             return instance;
@@ -413,7 +413,7 @@ namespace UnityEngine
             for (Type t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component) && t != typeof(Behaviour)
                 && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
                 found.InsertRange(0, t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly));
+                    .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly));
             return fields[type] = found.ToArray();
         }
 
