@@ -175,7 +175,10 @@ public static class Player
         return g.activeSelf && (group == null || group.alpha > 0);
     }
 
-    static System.Collections.Generic.IEnumerable<GameObject> Visible()
+    /// <summary>
+    /// What a person sees: active, and no CanvasGroup at alpha 0 above it.
+    /// </summary>
+    public static System.Collections.Generic.IEnumerable<GameObject> Visible()
     {
         return Engine.SceneObjects().Where(g => g.activeInHierarchy && Ancestors(g).All(Shown));
     }

@@ -11,22 +11,9 @@ public class MenuTests
         return Engine.SceneObjects().First(g => g.name == name);
     }
 
-    /// <summary>
-    /// As the player sees it: active, and no closed panel (CanvasGroup at alpha 0) above it.
-    /// </summary>
     static bool Seen(string name)
     {
-        return Engine.SceneObjects().Any(g => g.name == name && g.activeInHierarchy && Open(g.transform));
-    }
-
-    static bool Open(Transform t)
-    {
-        for (; t != null; t = t.parent)
-        {
-            CanvasGroup group = t.GetComponent<CanvasGroup>();
-            if (group != null && group.alpha <= 0) return false;
-        }
-        return true;
+        return Player.Visible().Any(g => g.name == name);
     }
 
     static string Text(string name)
