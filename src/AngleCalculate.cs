@@ -150,7 +150,8 @@ public class AngleCalculate : MonoBehaviour {
             if (currentTimeToResetKombo < timeToResetKombo) {
                 currentTimeToResetKombo += 1;
                 StartCoroutine(IE_TimeToResetCombo());
-            } else {
+            } else if (!GameManager.IsRaceOver) {
+                // After the end the race-over handler has already banked the combo.
                 SuccesResult(intPoints);
                 ResetKombo();
             }

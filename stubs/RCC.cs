@@ -135,7 +135,8 @@ public class RCC_CarControllerV3 : MonoBehaviour
         transform.Rotate(new Vector3(0f, steer * turnRate * Mathf.Clamp(Mathf.Abs(speed) / 30f, 0f, 1f) * Time.deltaTime, 0f));
         transform.position = transform.position + transform.forward * (speed / 3.6f * Time.deltaTime);
 
-        if (driving && angleCalculate != null)
+        // Scored only while the race runs, as PlayerWaypoints times it.
+        if (driving && angleCalculate != null && GameManager.IsStartRace && !GameManager.IsRaceOver)
             angleCalculate.Points(angle, speed);
     }
 

@@ -278,22 +278,31 @@ public class RaceTests
         Engine.Run(5);
         int score = int.Parse(Text("TotalPoints"));
         Assert.True(score > 0);
-        Engine.Run(3.6f);
+        // Side to side up to the end, then slowing with the combo still open.
+        Player.Drive(1, 0.5f);
+        Engine.Run(1.5f);
+        Player.Drive(1, -0.5f);
+        Engine.Run(2.1f);
         Assert.False(GameManager.IsRaceOver);
         Engine.Run(0.4f);
         Assert.True(GameManager.IsRaceOver);
+        Player.Drive(0, 0);
         EndGamePanel end = DashboardDisplay.s_Instance.m_EndGamePanel;
         Engine.Run(1.1f);
         Assert.True(end.IsVisible());
-        Assert.Equal(score.ToString(), end.driftScoreValueText.text);
+        string total = Text("TotalPoints");
+        // What was banked when the race ended, at least what was banked before the last combo.
+        Assert.True(int.Parse(end.driftScoreValueText.text) >= score);
+        score = int.Parse(end.driftScoreValueText.text);
         Assert.Equal(Text("RaceTime"), end.timeValueText.text);
         Assert.Equal(10000 + score, PlayerPrefs.GetInt("money"));
         Assert.Equal(score, PlayerPrefs.GetInt("recordlevel0race0"));
         Assert.Contains(A + "14", Stored());
         Assert.DoesNotContain(A + "15", Stored());
         Assert.Contains(Text("Place") == "1/4" ? A + "7" : A + "8", Stored());
-        Engine.Run(3);
+        Engine.Run(5);
         Assert.Equal((10000 + score).ToString(), end.moneyValueText.text);
+        Assert.Equal(total, Text("TotalPoints"));
         World.Click("EndAgainButton");
         Until("Level_1");
         Engine.Run(17.5f);
