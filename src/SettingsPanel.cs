@@ -33,6 +33,7 @@ public class SettingsPanel : PanelBase
         // Runs in Start whether or not Init has run yet, so the unit buttons show the saved choice
         // right away.
         ChangeMetricalSystem();
+        RCC_Settings.Instance.units = PlayerPrefs.GetInt("metricalSystem") == 0 ? RCC_Settings.Units.MPH : RCC_Settings.Units.KMH;
     }
     public override void Init()
     {

@@ -333,6 +333,14 @@ public class RaceTests
         Assert.Equal("km/h", Text("SpeedUnit"));
         Assert.Equal(RCC_Settings.Units.KMH, RCC_Settings.Instance.units);
         Assert.Equal(1, PlayerPrefs.GetInt("metricalSystem"));
+        // mph chosen, saved, and the game started again.
+        World.Click("MphButton");
+        PlayerPrefs.file = System.IO.Path.GetTempFileName();
+        PlayerPrefs.Save();
+        World.Menu();
+        System.IO.File.Delete(PlayerPrefs.file);
+        PlayerPrefs.file = null;
+        Assert.Equal(RCC_Settings.Units.MPH, RCC_Settings.Instance.units);
     }
 
     [Fact]
