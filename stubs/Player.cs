@@ -120,7 +120,8 @@ public static class Player
     }
 
     /// <summary>
-    /// Each visible object with something to see, indented by depth, then the sound, the car and Steam.
+    /// Each visible object with something to see, indented by depth, then the car, music, mixer,
+    /// menu camera, minimap, sounds and Steam.
     /// </summary>
     public static string Show()
     {
@@ -147,8 +148,25 @@ public static class Player
         }
         CinemachineTrackedDolly dolly = UnityEngine.Object.FindObjectOfType<CinemachineTrackedDolly>();
         if (dolly != null) screen.AppendFormat("menu camera path position: {0:F2}\n", dolly.m_PathPosition);
+        MiniMapCamera minimap = UnityEngine.Object.FindObjectOfType<MiniMapCamera>();
+        MiniMapManager markers = UnityEngine.Object.FindObjectOfType<MiniMapManager>();
+        if (minimap != null && markers != null)
+            screen.AppendFormat(CultureInfo.InvariantCulture, "minimap: size {0:F0}, over {1:F1}, {2:F1}, markers {3} player, {4} enemy\n", minimap._camera.orthographicSize,
+                minimap.transform.position.x, minimap.transform.position.z, UnderCars(markers.PlayerCarIndicator), UnderCars(markers.enemyCarIndicator));
+        SoundsManager sounds = UnityEngine.Object.FindObjectOfType<SoundsManager>();
+        if (sounds != null)
+        {
+            string[] playing = new[] { sounds.GetComponent<AudioSource>(), sounds.finishSource }.Where(s => s.isPlaying).Select(s => s.clip.name).ToArray();
+            if (playing.Length > 0) screen.Append("sound: " + string.Join(", ", playing) + "\n");
+        }
         screen.Append("achievements: " + string.Join(", ", Steamworks.SteamUserStats.StoredAchievements) + "\n");
         return screen.ToString();
+    }
+
+    static int UnderCars(GameObject marker)
+    {
+        return Engine.SceneObjects().Count(g => g.name == marker.name + "(Clone)" && g.transform.parent != null
+            && g.transform.parent.GetComponent<RCC_CarControllerV3>() != null);
     }
 
     static void Draw(GameObject g, int depth, StringBuilder screen)
