@@ -26,7 +26,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value; }
         public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static void DeleteAll() { values.Clear(); }
 
         static T Get<T>(string key, T defaultValue)
         {
