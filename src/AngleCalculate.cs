@@ -134,7 +134,7 @@ public class AngleCalculate : MonoBehaviour {
         currentTimeToResetKombo = 0;
         floatPoints = 0;
         intPoints = 0;
-        StopCoroutine(IE_TimeToResetCombo());
+        StopAllCoroutines();
         triggerResetTimeToResetKombo = false;
         if (carControllerV3._CarCharacteristic.currentCarType == carType.playerCar)
             PointDisplay.SendResetEvent(carControllerV3);

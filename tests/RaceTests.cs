@@ -207,6 +207,19 @@ public class RaceTests
         int place = Rows().FindIndex(r => r.carControllerV3 == game.playerCar) + 1;
         Assert.True(place > 1);
         Assert.Equal(place + "/4", Text("Place"));
+        // A combo banked while the idle timer runs, then a new idle timer: about 4 s before banking, not 2.
+        scoring.Points(0, 100);
+        Engine.Run(0.5f);
+        Switch(scoring);
+        Engine.Frame();
+        scoring.Points(0, 100);
+        for (int i = 0; i < 4; i++)
+            scoring.Points(0.5f, 100);
+        int banked = scoring.MainPoints;
+        Engine.Run(3);
+        Assert.Equal(banked, scoring.MainPoints);
+        Engine.Run(1.5f);
+        Assert.True(scoring.MainPoints > banked);
     }
 
     [Fact]
