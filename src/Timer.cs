@@ -31,7 +31,7 @@ public class Timer : MonoBehaviour
         stopTimerEvent += StopTimer;
         resetTimerEvent += ResetTimer;
 
-        // The clock pauses with the settings panel and resumes when it closes.
+        // The clock pauses with the settings panel and resumes when it closes, while the race runs.
         SettingsPanel.openSettingEvent += StopTimer;
         SettingsPanel.closeSettingEvent += StartTimer;
         GameManager.raceOverEvent += StopTimer;
@@ -50,14 +50,14 @@ public class Timer : MonoBehaviour
     private void FixedUpdate(){
         if (stopwatchP.IsRunning){
             totaltime = stopwatchP.Elapsed;
-            // Milliseconds has up to three digits; "00" pads only to two, so 5 ms reads "05" and
-            // 345 ms "345".
-            timeValue = string.Format("{0}:{1}:{2}", totaltime.Minutes.ToString("00"), totaltime.Seconds.ToString("00"), totaltime.Milliseconds.ToString("00"));
+            // Milliseconds are padded to three digits, so 5 ms reads "005" and 345 ms "345".
+            timeValue = string.Format("{0}:{1}:{2}", totaltime.Minutes.ToString("00"), totaltime.Seconds.ToString("00"), totaltime.Milliseconds.ToString("000"));
         }
     }
 
     void StartTimer(){
-        stopwatchP.Start();
+        if (GameManager.IsStartRace && !GameManager.IsRaceOver)
+            stopwatchP.Start();
     }
 
     void StopTimer(){

@@ -313,7 +313,12 @@ public class RaceTests
         Assert.Contains(A + "14", Stored());
         Assert.DoesNotContain(A + "15", Stored());
         Assert.Contains(Text("Place") == "1/4" ? A + "7" : A + "8", Stored());
+        // Esc after the end: the settings stay shut, and closing them does not restart the clock.
+        Player.Key(KeyCode.Escape);
+        Player.Key(KeyCode.Escape);
+        Thread.Sleep(30);
         Engine.Run(5);
+        Assert.Equal(end.timeValueText.text, Text("RaceTime"));
         Assert.Equal((10000 + score).ToString(), end.moneyValueText.text);
         Assert.Equal(total, Text("TotalPoints"));
         World.Click("EndAgainButton");
