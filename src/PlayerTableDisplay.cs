@@ -12,7 +12,8 @@ public class PlayerTableDisplay : SingletonGameObject<PlayerTableDisplay>
     public delegate void Action();
     public static PlayerTableDisplay.Action showResultEvent;
     /// <summary>
-    /// Holds the player's row points. It is updated whenever the table is reordered.
+    /// Holds the player's row points. It is updated whenever the table is reordered and when the
+    /// race is over.
     /// </summary>
     public static int playerPoints;
     public PlayerTableItem itemPrefab;
@@ -73,6 +74,7 @@ public class PlayerTableDisplay : SingletonGameObject<PlayerTableDisplay>
     void RefrashTableAfterOverRace()
     {
         Sort(playerTableItems);
+        ChangePlaceOnTable();
         print("playerPoints = " + playerPoints);
         SendShowResultEvent();
     }

@@ -432,6 +432,10 @@ public class RaceTests
         PointDisplay.SendRefreshTableEvent();
         Assert.Equal(new[] { "9", "8", "7", "7" }, Rows().Select(r => r.pointText.text));
         Assert.Equal("2/4", Text("Place"));
+        // A tie with the leader moves no row; the race end still reads the player's points.
+        game.playerCar.angleCalculate.MainPoints = 9;
+        GameManager.SendRaceOverEvent();
+        Assert.Equal(9, PlayerTableDisplay.playerPoints);
     }
 
     [Fact]
