@@ -34,7 +34,7 @@ public class BackManager : SingletonGameObject<BackManager>
     }
     /// <summary>
     /// Only settings panels are actually closed here; other types are just dropped from the stack.
-    /// A null top entry stays on the stack.
+    /// A null top entry is dropped too.
     /// </summary>
     public void ClosePanel()
     {
@@ -50,8 +50,8 @@ public class BackManager : SingletonGameObject<BackManager>
                 default:
                     break;
             }
-            RemovePanelFromList();
         }
+        RemovePanelFromList();
 
     }
     public void RemovePanelFromList()
