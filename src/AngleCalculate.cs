@@ -34,7 +34,7 @@ public class AngleCalculate : MonoBehaviour {
         get { return mainPoints; }
         set {
             mainPoints = value;
-            PointDisplay.SendChangeMainPointsEventEvent(carControllerV3);
+            PointDisplay.SendChangeMainPointsEvent(carControllerV3);
         }
     }
     void OnEnable() {

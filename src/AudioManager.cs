@@ -110,10 +110,10 @@ public class AudioManager : MonoBehaviour
         PlayerPrefs.SetFloat("musicVolume", _musicVolume);
     }
 
-    public void OnChangeSoundVolume(float _soindVolume)
+    public void OnChangeSoundVolume(float _soundVolume)
     {
-        soundMixer.audioMixer.SetFloat("soundVolume", SetMixerVolume(_soindVolume, minAudioValue, maxSoundValue));
-        PlayerPrefs.SetFloat("soundVolume", _soindVolume);
+        soundMixer.audioMixer.SetFloat("soundVolume", SetMixerVolume(_soundVolume, minAudioValue, maxSoundValue));
+        PlayerPrefs.SetFloat("soundVolume", _soundVolume);
     }
     /// <summary>
     /// Linear map of a 0..1 slider onto min..max dB, e.g. music 0.5 gives 0.5*15 - 15 + (-25) =

@@ -34,7 +34,7 @@ public class CarDataManager : MonoBehaviour {
 	}
 
 	//save CarInformation in playerPrefs 
-	void SaveBikeInformation() {
+	void SaveCarInformation() {
 		//convert all car information to string
 		string tmp = SaveToString();
 		//save the string to playerPrefs
@@ -50,7 +50,7 @@ public class CarDataManager : MonoBehaviour {
 			m_CarInformationList = m_CarInformation.carList;
 			// Every load overwrites the "CarList" key, so nothing from an earlier save is read
 			// back here.
-			SaveBikeInformation();
+			SaveCarInformation();
 
 	}
 

@@ -21,7 +21,7 @@ public class ColorOnCar : MonoBehaviour {
     void Start() {
         // Keys join the pref name and car ID; a missing key reads 0, the first colour in the list.
         int mainColor = PlayerPrefs.GetInt(Prefs.carMainColor + carCharacteristic.carID.ToString());
-        int secConrColor = PlayerPrefs.GetInt(Prefs.carSecondaryColor + carCharacteristic.carID.ToString());
+        int secondaryColor = PlayerPrefs.GetInt(Prefs.carSecondaryColor + carCharacteristic.carID.ToString());
         int wheelsColor = PlayerPrefs.GetInt(Prefs.carWheelsColor + carCharacteristic.carID.ToString());
 
         // Bots ignore saved colours and build new random materials.
@@ -32,7 +32,7 @@ public class ColorOnCar : MonoBehaviour {
         } else {
             ChangeColor(mainColor, carCharacteristic.carID);
             ChangeWheelsColor(wheelsColor, carCharacteristic.carID);
-            ChangeSecondaryColor(secConrColor, carCharacteristic.carID);
+            ChangeSecondaryColor(secondaryColor, carCharacteristic.carID);
         }
     }
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class EndGamePanel : PanelBase {
 	public delegate void Action ();
 	public static Action toMenuFromEndGameEvent;
-	public static Action againFromEndGAmeEvent;
+	public static Action againFromEndGameEvent;
 	public Text raceOverText; //заголвко 
 	public Text finishedText; //конец
 	public Text driftScoreText; //количество очков
@@ -51,7 +51,7 @@ public class EndGamePanel : PanelBase {
 		SingletonGameObject<AllSceneManager>.s_Instance._AudioManager.StartGamePlayMusic (1);
 		// The event goes out after the scene load is started.
 		LoadingSceneManager.LoadCurrentScene (LoadingSceneManager.lastOpenScene);
-		SendAgainFromEndGAmeEvent ();
+		SendAgainFromEndGameEvent ();
 	}
 
 	/// <summary>
@@ -140,9 +140,9 @@ public class EndGamePanel : PanelBase {
 		}
 	}
 
-	public static void SendAgainFromEndGAmeEvent () {
-		if (againFromEndGAmeEvent != null) {
-			againFromEndGAmeEvent ();
+	public static void SendAgainFromEndGameEvent () {
+		if (againFromEndGameEvent != null) {
+			againFromEndGameEvent ();
 		}
 	}
 }

@@ -26,12 +26,12 @@ public class LoadingSceneManager : MonoBehaviour
             case "Level_1":
                 isMenu = false;
                 raceNameText.text = RacemainCharacteristics.GetActualRaceInformation().raceName;
-                levelNameText.text = SingletonGameObject<AllSceneManager>.s_Instance._LocationDataManager.m_LocationInformationList[RacemainCharacteristics.curretnTypeLocation].locationName;
+                levelNameText.text = SingletonGameObject<AllSceneManager>.s_Instance._LocationDataManager.m_LocationInformationList[RacemainCharacteristics.currentTypeLocation].locationName;
                 break;
             case "Level_2":
                 isMenu = false;
                 raceNameText.text = RacemainCharacteristics.GetActualRaceInformation().raceName;
-                levelNameText.text = SingletonGameObject<AllSceneManager>.s_Instance._LocationDataManager.m_LocationInformationList[RacemainCharacteristics.curretnTypeLocation].locationName;
+                levelNameText.text = SingletonGameObject<AllSceneManager>.s_Instance._LocationDataManager.m_LocationInformationList[RacemainCharacteristics.currentTypeLocation].locationName;
                 break;
             case "Menu":
                 isMenu = true;

@@ -25,12 +25,12 @@ public class PlayerTableDisplay : SingletonGameObject<PlayerTableDisplay>
     {
         positionText.text = Words.GetWords("place");
         PointDisplay.refreshTableEvent += RefreshTable;
-        GameManager.raceOverEvent += RefrashTableAfterOverRace;
+        GameManager.raceOverEvent += RefreshTableAfterOverRace;
     }
     private void OnDisable()
     {
         PointDisplay.refreshTableEvent -= RefreshTable;
-        GameManager.raceOverEvent -= RefrashTableAfterOverRace;
+        GameManager.raceOverEvent -= RefreshTableAfterOverRace;
     }
     public void CreateTable(int _countItems, string carName)
     {
@@ -71,7 +71,7 @@ public class PlayerTableDisplay : SingletonGameObject<PlayerTableDisplay>
     /// Does one final sort before raising the result event, so the result screen reads the final
     /// places.
     /// </summary>
-    void RefrashTableAfterOverRace()
+    void RefreshTableAfterOverRace()
     {
         Sort(playerTableItems);
         ChangePlaceOnTable();

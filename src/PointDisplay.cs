@@ -131,7 +131,7 @@ public class PointDisplay : SingletonGameObject<PointDisplay>
             resetEvent(_carController);
         }    
     }
-    public static void SendChangeMainPointsEventEvent(RCC_CarControllerV3 _carController)
+    public static void SendChangeMainPointsEvent(RCC_CarControllerV3 _carController)
     {
         if(changeMainPointsEvent != null)
         {

@@ -40,26 +40,26 @@ public class RacePanel : PanelBase
         base.Init();
         locationRoot = GameObject.FindGameObjectWithTag("locationInMenuRoot");
         // Opening the panel always starts at the first location.
-        RacemainCharacteristics.curretnTypeLocation = 0;
-        ChangeLocation(RacemainCharacteristics.curretnTypeLocation);
+        RacemainCharacteristics.currentTypeLocation = 0;
+        ChangeLocation(RacemainCharacteristics.currentTypeLocation);
     }
     public void PrevLocation()
     {
         // Stepping back wraps around. With 3 locations, going back from index 0 lands on 2.
-        if (RacemainCharacteristics.curretnTypeLocation - 1 > -1)
-            RacemainCharacteristics.curretnTypeLocation--;
+        if (RacemainCharacteristics.currentTypeLocation - 1 > -1)
+            RacemainCharacteristics.currentTypeLocation--;
         else
-            RacemainCharacteristics.curretnTypeLocation = AllSceneManager.s_Instance._LocationDataManager.m_LocationInformationList.Count - 1;
-        ChangeLocation(RacemainCharacteristics.curretnTypeLocation);
+            RacemainCharacteristics.currentTypeLocation = AllSceneManager.s_Instance._LocationDataManager.m_LocationInformationList.Count - 1;
+        ChangeLocation(RacemainCharacteristics.currentTypeLocation);
     }
     public void NextLocation()
     {
         // Stepping forward past the last location wraps to index 0.
-        if (RacemainCharacteristics.curretnTypeLocation + 1 < AllSceneManager.s_Instance._LocationDataManager.m_LocationInformationList.Count)
-            RacemainCharacteristics.curretnTypeLocation++;
+        if (RacemainCharacteristics.currentTypeLocation + 1 < AllSceneManager.s_Instance._LocationDataManager.m_LocationInformationList.Count)
+            RacemainCharacteristics.currentTypeLocation++;
         else
-            RacemainCharacteristics.curretnTypeLocation = 0;
-        ChangeLocation(RacemainCharacteristics.curretnTypeLocation);
+            RacemainCharacteristics.currentTypeLocation = 0;
+        ChangeLocation(RacemainCharacteristics.currentTypeLocation);
     }
     /// <summary>
     /// _locationId must be a valid index into the location list. The location must have at least
@@ -72,7 +72,7 @@ public class RacePanel : PanelBase
         SendChangeLocationEvent(_locationId);
         // The counter is 1-based, so index 0 of 3 locations shows "1/3".
         numberOfLocationText.text = (_locationId + 1).ToString() + "/" + AllSceneManager.s_Instance._LocationDataManager.m_LocationInformationList.Count.ToString();
-        RacemainCharacteristics.curretnTypeLocation = _locationId;
+        RacemainCharacteristics.currentTypeLocation = _locationId;
         // Only one location model exists at a time. The previous one is destroyed before the next
         // is spawned.
         if (currentLocationObject != null) Destroy(currentLocationObject);

@@ -6,11 +6,11 @@ using UnityEngine;
 public class RacemainCharacteristics : MonoBehaviour
 {
     public static int currentRaceID = 0;
-    public static int curretnTypeLocation = 0; //0-city, 1-desert
+    public static int currentTypeLocation = 0; //0-city, 1-desert
 
     public static RaceInformation GetActualRaceInformation()
     {
-        return SingletonGameObject<AllSceneManager>.s_Instance._LocationDataManager.m_LocationInformationList[curretnTypeLocation]._RaceInformation[currentRaceID];
+        return SingletonGameObject<AllSceneManager>.s_Instance._LocationDataManager.m_LocationInformationList[currentTypeLocation]._RaceInformation[currentRaceID];
     }
 
     public static void SaveResult(int _points)
@@ -19,12 +19,12 @@ public class RacemainCharacteristics : MonoBehaviour
 
         // Overwrites the stored record unconditionally; key example: location 1, race 2 gives
         // "recordlevel1race2".
-        PlayerPrefs.SetInt("recordlevel" + curretnTypeLocation.ToString() + "race" + currentRaceID.ToString(), (_points));
+        PlayerPrefs.SetInt("recordlevel" + currentTypeLocation.ToString() + "race" + currentRaceID.ToString(), (_points));
     }
 
     public static int GetRecord()
     {
-        return PlayerPrefs.GetInt("recordlevel" + curretnTypeLocation.ToString() + "race" + currentRaceID.ToString(), 0);
+        return PlayerPrefs.GetInt("recordlevel" + currentTypeLocation.ToString() + "race" + currentRaceID.ToString(), 0);
     }
     public static int GetRecord(int _typeLocation, int _raceID)
     {
@@ -36,7 +36,7 @@ public class RacemainCharacteristics : MonoBehaviour
     /// </summary>
     public static typeOfLocation GetTypeOfLocation()
     {
-        switch (curretnTypeLocation)
+        switch (currentTypeLocation)
         {
             case 0:
                 return typeOfLocation.city;

@@ -12,7 +12,7 @@ public class StartRaceButton : MonoBehaviour
     public void StartRace()
     {
         // Location index 0 loads level1 and index 1 loads level2. Any other index loads nothing.
-        switch(RacemainCharacteristics.curretnTypeLocation)
+        switch(RacemainCharacteristics.currentTypeLocation)
         {
             case 0:
                 LoadingSceneManager.LoadCurrentScene(SceneEnum.level1);
