@@ -120,8 +120,8 @@ public class EndGamePanel : PanelBase {
 		yield return new WaitForSeconds (DelayCount + fadeManager.transitionTime + 1f);
 		// The score counts down to 0 while the money counts up, so earnings look like they move
 		// into the balance.
-		LeanTween.value (gameObject, AnimScore, (float)PlayerTableDisplay.playerPoints, 0.0f, animTime).setEase (LeanTweenType.easeOutSine);
-		LeanTween.value (gameObject, AnimMoney, (float)tmpMoney, (float)MoneyManager.Money, animTime).setEase (LeanTweenType.easeInOutSine);
+		LeanTween.value (gameObject, AnimScore, PlayerTableDisplay.playerPoints, 0.0f, animTime).setEase (LeanTweenType.easeOutSine);
+		LeanTween.value (gameObject, AnimMoney, tmpMoney, MoneyManager.Money, animTime).setEase (LeanTweenType.easeInOutSine);
 	}
 
 	void AnimScore (float _val) {

@@ -162,7 +162,7 @@ public class GameManager : SingletonGameObject<GameManager>
         foreach (RCC_CarControllerV3 car in RCC_SceneManager.Instance.allVehicles)
         {
 
-            car.DelayStartEngine((Random.Range(0.0f, 1.5f)));
+            car.DelayStartEngine(Random.Range(0.0f, 1.5f));
 
         }
 

@@ -24,8 +24,7 @@ public class PlayerTableItem : MonoBehaviour
     {
         if (_carControllerV3 == carControllerV3)
         {
-            // The int cast truncates, so 12.9 points become 12.
-            currentPoint = (int)_carControllerV3.GetComponent<AngleCalculate>().MainPoints;
+            currentPoint = _carControllerV3.GetComponent<AngleCalculate>().MainPoints;
             pointText.text = currentPoint.ToString();
         }
     }

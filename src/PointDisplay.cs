@@ -45,9 +45,7 @@ public class PointDisplay : SingletonGameObject<PointDisplay>
    
     void SuccessKombo(RCC_CarControllerV3 carControllerV3)
     {
-        // "F0" rounds to a whole number, so 123.6 shows "124". The table row for the same total
-        // truncates and shows 123.
-        mainPointsText.text = (carControllerV3.angleCalculate.MainPoints).ToString("F0");
+        mainPointsText.text = carControllerV3.angleCalculate.MainPoints.ToString("F0");
     }
     void ChangeKomboText(RCC_CarControllerV3 carControllerV3)
     {
@@ -69,7 +67,7 @@ public class PointDisplay : SingletonGameObject<PointDisplay>
     {
         if(carControllerV3.angleCalculate.MainPoints >= AchievmentsController.firstPointsValue)
             AchievmentsController.UnlockAchievments(3);
-        mainPointsText.text = (carControllerV3.angleCalculate.MainPoints).ToString("F0");
+        mainPointsText.text = carControllerV3.angleCalculate.MainPoints.ToString("F0");
         comboValueText.text = "1x";
         pointsText.text = string.Empty;
     }

@@ -19,7 +19,7 @@ public class RacemainCharacteristics : MonoBehaviour
 
         // Overwrites the stored record unconditionally; key example: location 1, race 2 gives
         // "recordlevel1race2".
-        PlayerPrefs.SetInt("recordlevel" + currentTypeLocation.ToString() + "race" + currentRaceID.ToString(), (_points));
+        PlayerPrefs.SetInt("recordlevel" + currentTypeLocation.ToString() + "race" + currentRaceID.ToString(), _points);
     }
 
     public static int GetRecord()
