@@ -35,10 +35,8 @@ public class CarDataManager : MonoBehaviour {
 
 	//save CarInformation in playerPrefs 
 	void SaveCarInformation() {
-		//convert all car information to string
-		string tmp = SaveToString();
-		//save the string to playerPrefs
-		PlayerPrefs.SetString("CarList", tmp);
+		//convert all car information to string and save it to playerPrefs
+		PlayerPrefs.SetString("CarList", SaveToString());
 
 		Debug.Log("Init CarList data " + SaveToString());
 	}

@@ -33,10 +33,8 @@ public class LocationDataManager : MonoBehaviour {
 
 	//save LocationInformation in playerPrefs 
 	void SaveLocationInformation() {
-		//convert all location information to string
-		string tmp = SaveToString();
-		//save the string to playerPrefs
-		PlayerPrefs.SetString("LocationList", tmp);
+		//convert all location information to string and save it to playerPrefs
+		PlayerPrefs.SetString("LocationList", SaveToString());
 
 		Debug.Log("Init LocationList data " + SaveToString());
 	}

@@ -19,10 +19,9 @@ public class MiniMapCamera : MonoBehaviour
         if (target != null) {
             // Stays 100 units above the target.
             transform.position = new Vector3(target.transform.position.x, target.transform.position.y + 100, target.transform.position.z);
-            transform.rotation = Quaternion.Euler(transform.eulerAngles.x, target.transform.eulerAngles.y + 90, transform.transform.eulerAngles.x);
+            transform.rotation = Quaternion.Euler(transform.eulerAngles.x, target.transform.eulerAngles.y + 90, transform.eulerAngles.x);
             // Example: speed 60 with the defaults gives 210, always clamped to 150..250.
-            float newOrthographicsize = target.speed + minimumFOV;
-            _camera.orthographicSize = Mathf.Clamp(newOrthographicsize, minimumFOV, maximumFOV);
+            _camera.orthographicSize = Mathf.Clamp(target.speed + minimumFOV, minimumFOV, maximumFOV);
         }
     }
 }
