@@ -160,10 +160,10 @@ public class GaragePanel : PanelBase {
 		// stays visible; a price equal to the balance counts as affordable.
 		if (carPrice > MoneyManager.Money) {
 			buyCarButton.GetComponent<Image> ().sprite = selectedCarSprite;
-			buyCarText.color = new Color32 (255, 255, 255, 100);
+			buyCarText.color = ColorMethods.greyColor;
 		} else {
 			buyCarButton.GetComponent<Image> ().sprite = buyButtonSprite;
-			buyCarText.color = new Color32 (255, 255, 255, 255);
+			buyCarText.color = Color.white;
 		}
 			buyCarText.text = carPrice.ToString ();
 			buyCarButton.SetActive (true);

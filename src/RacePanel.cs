@@ -120,8 +120,8 @@ public class RacePanel : PanelBase
             raceItems[i].bestScoreText.color = new Color(1, 1, 1, 0.5f);
             raceItems[i].bestScoreValueText.color = new Color(1, 1, 1, 0.5f);
         }
-        raceItems[_raceID].bestScoreText.color = new Color(1, 1, 1, 1);
-        raceItems[_raceID].bestScoreValueText.color = new Color(1, 1, 1, 1);
+        raceItems[_raceID].bestScoreText.color = Color.white;
+        raceItems[_raceID].bestScoreValueText.color = Color.white;
         raceItems[_raceID].selectedRace.SetActive(true);
         RacemainCharacteristics.currentRaceID = _raceID;
     }
