@@ -129,8 +129,8 @@ public class GameManager : SingletonGameObject<GameManager>
     }
     private void OpenSettings()
     {
-        // Pauses physics and timers while settings are open; the shown code never restores
-        // timeScale here (the loading scene sets it to 1).
+        // Pauses physics and timers while settings are open; closing the settings panel, or the
+        // loading scene, sets timeScale back to 1.
         Time.timeScale = 0;
         SingletonGameObject<BackManager>.s_Instance.OpenPanel(SingletonGameObject<DashboardDisplay>.s_Instance.m_SettingsPanel);
         SingletonGameObject<DashboardDisplay>.s_Instance.m_SettingsPanel.OpenPanel();
